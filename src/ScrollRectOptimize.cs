@@ -169,8 +169,8 @@ public class ScrollRectOptimize : MonoBehaviour
                 // Ranges are fractions of the view size: 0.5 on a 400-wide view hides items lying
                 // more than 200 past an edge. With both axes on, an item is hidden only when it is
                 // out of range on both.
-                if ((_ui_xmax < scrollrect_ui_xmin - vertical_optimize_range * scrollrect_ui_width)
-                    || (_ui_xmin > scrollrect_ui_xmax + vertical_optimize_range * scrollrect_ui_width))
+                if ((_ui_xmax < scrollrect_ui_xmin - horizontal_optimize_range * scrollrect_ui_width)
+                    || (_ui_xmin > scrollrect_ui_xmax + horizontal_optimize_range * scrollrect_ui_width))
                 {
                     if ((_ui_ymax < scrollrect_ui_ymin - vertical_optimize_range * scrollrect_ui_height)
                         || (_ui_ymin > scrollrect_ui_ymax + vertical_optimize_range * scrollrect_ui_height))
@@ -196,8 +196,8 @@ public class ScrollRectOptimize : MonoBehaviour
                 float _ui_xmin = to_ui.x + _rt.rect.xMin;
                 float _ui_xmax = to_ui.x + _rt.rect.xMax;
 
-                if ((_ui_xmax < scrollrect_ui_xmin - vertical_optimize_range * scrollrect_ui_width)
-                    || (_ui_xmin > scrollrect_ui_xmax + vertical_optimize_range * scrollrect_ui_width))
+                if ((_ui_xmax < scrollrect_ui_xmin - horizontal_optimize_range * scrollrect_ui_width)
+                    || (_ui_xmin > scrollrect_ui_xmax + horizontal_optimize_range * scrollrect_ui_width))
                 {
                       SetChildrenActive(_rt, false);
                 }

@@ -631,9 +631,10 @@ namespace SelneRo {
 		}
 
 		/// <summary>
-		/// The body is empty, so _forceToSpeaker is never reached from here.
+		/// Routes the sound to the speaker through the native _forceToSpeaker.
 		/// </summary>
 		public static void ForceToSpeaker(){
+			_forceToSpeaker ();
 		}
 
 		public static float GetIOSBatterPower()

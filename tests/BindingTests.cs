@@ -1,0 +1,39 @@
+using Xunit;
+
+public class BindingTests
+{
+    [Fact]
+    public void Image_fill_modes_are_read_by_name_and_by_number()
+    {
+        (int code, string output) = LuaTest.Host(@"
+local Type = UnityEngine.UI.Image.Type
+print(Type.Simple, Type.Sliced, Type.Tiled, Type.Filled, Type.IntToEnum(3), Type.IntToEnum(2.9))
+");
+        Assert.Equal(0, code);
+        Assert.Equal("0\t1\t2\t3\t3\t2", output.Trim());
+    }
+
+    [Fact]
+    public void A_wrong_argument_count_is_a_Lua_error_that_stops_the_host()
+    {
+        (int code, string output) = LuaTest.Host("VoiceUtil.Log('one')\nVoiceUtil.Log()\nprint('not reached')");
+        Assert.Equal(1, code);
+        Assert.Contains(".lua:2: expected 1 arguments, got 0", output);
+        Assert.DoesNotContain("not reached", output);
+    }
+
+    [Fact]
+    public void The_host_runs_frames_until_Update_returns_true()
+    {
+        (int code, string output) = LuaTest.Host(@"
+local frames = 0
+function Update()
+    frames = frames + 1
+    print('frame ' .. frames)
+    return frames == 3
+end");
+        Assert.Equal(0, code);
+        Assert.EndsWith("frame 3", output.Trim());
+        Assert.DoesNotContain("frame 4", output);
+    }
+}
