@@ -155,12 +155,6 @@ return register, { __gc = collect }
             return Results(lua, lua.LoadFile(fileName), top, true);
         }
 
-        public object[] DoString(string chunk)
-        {
-            int top = lua.GetTop();
-            return Results(lua, lua.LoadString(chunk), top, true);
-        }
-
         public LuaFunction GetLuaFunction(string name)
         {
             lua.GetGlobal(name);

@@ -179,8 +179,7 @@ namespace UnityEngine
     {
         readonly List<Transform> children = new List<Transform>();
         Transform parent_transform;
-
-        public Vector3 localPosition;
+        Vector3 local_position;
 
         public Transform parent
         {
@@ -198,8 +197,8 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get => parent_transform == null ? localPosition : parent_transform.position + localPosition;
-            set => localPosition = parent_transform == null ? value : value - parent_transform.position;
+            get => parent_transform == null ? local_position : parent_transform.position + local_position;
+            set => local_position = parent_transform == null ? value : value - parent_transform.position;
         }
 
         public IEnumerator GetEnumerator() => children.GetEnumerator();

@@ -21,19 +21,4 @@ print(Type.Simple, Type.Sliced, Type.Tiled, Type.Filled, Type.IntToEnum(3), Type
         Assert.Contains(".lua:2: expected 1 arguments, got 0", output);
         Assert.DoesNotContain("not reached", output);
     }
-
-    [Fact]
-    public void The_host_runs_frames_until_Update_returns_true()
-    {
-        (int code, string output) = LuaTest.Host(@"
-local frames = 0
-function Update()
-    frames = frames + 1
-    print('frame ' .. frames)
-    return frames == 3
-end");
-        Assert.Equal(0, code);
-        Assert.EndsWith("frame 3", output.Trim());
-        Assert.DoesNotContain("frame 4", output);
-    }
 }

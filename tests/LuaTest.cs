@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
 using LuaInterface;
 using Xunit;
 
@@ -16,6 +18,23 @@ static class LuaTest
         LuaScriptMgr mgr = new LuaScriptMgr();
         LuaBinder.Bind(mgr.L);
         return mgr;
+    }
+
+    /// <summary>
+    /// Runs a chunk on the state through a file, as the host runs scripts.
+    /// </summary>
+    public static object[] Run(this LuaScriptMgr mgr, string chunk)
+    {
+        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lua");
+        File.WriteAllText(file, chunk);
+        try
+        {
+            return mgr.DoFile(file);
+        }
+        finally
+        {
+            File.Delete(file);
+        }
     }
 
     /// <summary>
@@ -40,15 +59,21 @@ static class LuaTest
     }
 
     /// <summary>
-    /// Runs the script through the host; the exit code and what it printed.
+    /// Runs the script through the host in a process of its own; the exit code and what it printed,
+    /// the native side's lines included.
     /// </summary>
     public static (int, string) Host(string script)
     {
         string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lua");
         File.WriteAllText(file, script);
-        int code = 0;
-        string output = Capture(() => code = global::Host.Main(new[] { file }));
+        ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
+        start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
+        start.ArgumentList.Add(file);
+        using Process host = Process.Start(start);
+        Task<string> errors = host.StandardError.ReadToEndAsync();
+        string output = host.StandardOutput.ReadToEnd();
+        host.WaitForExit();
         File.Delete(file);
-        return (code, output);
+        return (host.ExitCode, output + errors.Result);
     }
 }

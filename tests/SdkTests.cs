@@ -11,7 +11,7 @@ public class SdkTests
     // reaches RecvFromSDK and CatchSDKError.
     public SdkTests()
     {
-        lua.DoString(@"
+        lua.Run(@"
 sdk = SelneRo.SDK.Instance
 got = {}
 receiver = {
@@ -22,14 +22,14 @@ sdk:RegisterLuaObj(receiver)");
         MonoBehaviour.RunStarts();
     }
 
-    string Run(string script) => LuaTest.Capture(() => lua.DoString(script));
+    string Printed(string script) => LuaTest.Capture(() => lua.Run(script));
 
-    string Got() => (string)lua.DoString("return table.concat(got, '|')")[0];
+    string Got() => (string)lua.Run("return table.concat(got, '|')")[0];
 
     [Fact]
     public void Start_initialises_AppsFlyer_and_Facebook_and_tracking_reaches_them()
     {
-        string output = Run(@"
+        string output = Printed(@"
 assert(SelneRo.SDK.IsFacebookInit())
 assert(sdk:GetAppsFlyerId():match('^%d+%-%d+$'))
 sdk:AFTrackRichEvent('af_purchase', { af_revenue = '6', af_currency = 'CNY' })
@@ -49,7 +49,7 @@ sdk:SetAdDebug(true)");
     [Fact]
     public void A_shown_video_ad_rewards_and_an_unknown_block_fails()
     {
-        Run(@"
+        Printed(@"
 sdk:InitMobgiVideoAd('app')
 sdk:SetVideoAdErrorMsgListener()
 assert(sdk:IsAvailableVideoAd('YOUR_VIDEO_AD_BLOCK_ID') and not sdk:IsAvailableVideoAd('other'))
@@ -62,7 +62,7 @@ sdk:ValidateIntergration()");
     [Fact]
     public void An_interstitial_is_preloaded_once_and_shown_to_the_listener()
     {
-        string output = Run(@"
+        string output = Printed(@"
 sdk:InitMobgiInterstitialAd('app')
 sdk:SetInterstitialListener()
 assert(not sdk:IsAvailableInterstitialAd('first'))
@@ -84,7 +84,7 @@ sdk:ValidateIntergration('first')");
     [Fact]
     public void A_banner_reaches_the_listeners_that_were_set()
     {
-        Run(@"
+        Printed(@"
 sdk:InitAggregationBannerAd('app')
 sdk:SetBannerAdLoadSuccessListener('YOUR_BANNER_AD_BLOCK_ID')
 sdk:SetBannerAdDidPresentListener('YOUR_BANNER_AD_BLOCK_ID')
@@ -100,7 +100,7 @@ sdk:BannerAdValidateIntergration('YOUR_BANNER_AD_BLOCK_ID')");
     {
         string output = LuaTest.Capture(() =>
         {
-            lua.DoString("sdk:CallLua('{\"a\":1}') sdk:CatchError('{\"b\":2}')");
+            lua.Run("sdk:CallLua('{\"a\":1}') sdk:CatchError('{\"b\":2}')");
             GameObject sdk = GameObject.Find("SDK");
             sdk.SendMessage("OnOpenNotification", "{\"id\":7}");
             sdk.SendMessage("OnGetRegistrationId", "\"reg\"");
@@ -113,7 +113,7 @@ sdk:BannerAdValidateIntergration('YOUR_BANNER_AD_BLOCK_ID')");
     [Fact]
     public void Notifications_reach_Android_in_milliseconds_with_the_packed_colour()
     {
-        string output = Run(@"
+        string output = Printed(@"
 local red = { r = 1, g = 0, b = 0, a = 1 }
 sdk:SendNotification(3, 5, 'title', 'body', red, true, false, true, '')
 sdk:SendRepeatingNotification(4, 5, 60, 'title', 'body', red, false, true, false, 'icon')
@@ -127,7 +127,7 @@ sdk:CleanNotification(3)");
     [Fact]
     public void Android_calls_run_on_the_activity_and_the_class()
     {
-        string output = Run(@"
+        string output = Printed(@"
 sdk:CallMainActicity('login')
 sdk:CallMainActicity('share', '{}')
 sdk:CallJavaStaticFunc('com.game.Tools', 'copy', 'text')
@@ -143,21 +143,25 @@ assert(not pcall(sdk.CallMainActicity, sdk, 'a', 'b', 'c'))");
     [Fact]
     public void IOS_login_share_and_pay_reach_the_native_side()
     {
-        lua.DoString(@"
-local SDK = SelneRo.SDK
-for _, f in ipairs({ 'WechatInit', 'WechatLogin', 'WechatShare', 'WechatPay', 'XianLiaoLogin', 'XianLiaoShareText',
-        'XianLiaoShareDataImage', 'XianLiaoShareUrlImage', 'XianLiaoShareGame', 'XianLiaoShareLink', 'QQInit', 'QQLogin',
-        'AlipayInit', 'AlipayPay' }) do
-    SDK[f]('{}')
-end
-SDK.QueryXianLiaoOpenInfo()
-SDK.CleanXianLiaoOpenInfo()");
+        string[] calls = { "WechatInit", "WechatLogin", "WechatShare", "XianLiaoLogin", "XianLiaoShareText", "XianLiaoShareDataImage",
+            "XianLiaoShareUrlImage", "XianLiaoShareGame", "XianLiaoShareLink", "QQInit", "QQLogin", "AlipayInit", "WechatPay", "AlipayPay" };
+        (int code, string output) = LuaTest.Host(@"
+for _, f in ipairs({ '" + string.Join("', '", calls) + @"' }) do SelneRo.SDK[f]('{""n"":1}') end
+SelneRo.SDK.QueryXianLiaoOpenInfo()
+SelneRo.SDK.CleanXianLiaoOpenInfo()");
+        Assert.True(code == 0, output);
+        foreach (string call in calls[..^2])
+            Assert.Contains(call + " {\"n\":1}", output);
+        Assert.Contains("WechatPay unpaid {\"n\":1}", output);
+        Assert.Contains("AlipayPay unpaid {\"n\":1}", output);
+        Assert.Contains("QueryXianLiaoOpenInfo", output);
+        Assert.Contains("CleanXianLiaoOpenInfo", output);
     }
 
     [Fact]
     public void IOS_device_calls_reach_the_native_side()
     {
-        object[] battery = lua.DoString(@"
+        (int code, string output) = LuaTest.Host(@"
 local SDK = SelneRo.SDK
 SDK.ForceToSpeaker()
 SDK.SetIOSClipboard('copied')
@@ -166,15 +170,19 @@ SDK.GetUrlSchemeInfo()
 SDK.CleanUrlSchemeInfo()
 SDK.__FeedbackVibratorIOS()
 SDK.FeedbackVibratorIOS()
-return SDK.GetIOSBatterPower(), SDK.GetIOSBatteryState()");
+print('battery', SDK.GetIOSBatterPower(), SDK.GetIOSBatteryState())");
+        Assert.True(code == 0, output);
+        foreach (string call in new[] { "_forceToSpeaker", "_GetClipboardText copied", "_GetUrlSchemeInfo", "_CleanUrlSchemeInfo" })
+            Assert.Contains(call, output);
+        Assert.Equal(2, output.Split("__FeedbackVibratorIOS").Length - 1);
         if (!Directory.Exists("/sys/class/power_supply/BAT0"))
-            Assert.Equal(new object[] { -1.0, 0.0 }, battery);
+            Assert.Contains("battery\t-1.0\t0", output);
     }
 
     [Fact]
     public void The_class_has_no_constructor_and_compares_its_objects()
     {
-        object[] results = lua.DoString(@"
+        object[] results = lua.Run(@"
 local ok, err = pcall(SelneRo.SDK.New)
 assert(not ok and err:find('does not have a constructor'))
 assert(sdk == SelneRo.SDK.Instance and sdk ~= VoiceUtil.New())

@@ -37,7 +37,7 @@ end");
     public void Encoding_in_each_form_and_decoding_follows_the_tone()
     {
         LuaScriptMgr lua = LuaTest.New();
-        lua.DoString(Tone + @"
+        lua.Run(Tone + @"
 local plain = VoiceUtil.EncodeAudio(VoiceUtil.PayAudio(tone, n, rate), n)
 assert(#plain == 501, #plain)
 local given = VoiceUtil.EncodeAudio(VoiceUtil.PayAudio(VoiceUtil.NewFloatArray(n), n, rate), n, tone)
@@ -92,7 +92,7 @@ follows(0.5)
     public void SaveWav_writes_16_bit_PCM_under_the_persistent_data_path()
     {
         LuaScriptMgr lua = LuaTest.New();
-        lua.DoString(Tone + "assert(VoiceUtil.SaveWav('voice/tone', VoiceUtil.PayAudio(tone, n, rate)))");
+        lua.Run(Tone + "assert(VoiceUtil.SaveWav('voice/tone', VoiceUtil.PayAudio(tone, n, rate)))");
         byte[] wav = File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "voice", "tone.wav"));
         Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(wav, 0, 4));
         Assert.Equal(wav.Length - 8, BitConverter.ToInt32(wav, 4));
@@ -112,7 +112,7 @@ follows(0.5)
         File.WriteAllLines(Path.Combine(Application.persistentDataPath, "voise_data"), new[] { "0.5", "-0.25" });
         LuaScriptMgr lua = LuaTest.New();
         object[] results = null;
-        string output = LuaTest.Capture(() => results = lua.DoString(@"
+        string output = LuaTest.Capture(() => results = lua.Run(@"
 local data = VoiceUtil.ReadData()
 assert(#data == 2 and data[1] == 0.5 and data[2] == -0.25)
 local zeros = VoiceUtil.NewFloatArray(3)
