@@ -25,8 +25,7 @@ static class LuaTest
     /// </summary>
     public static object[] Run(this LuaScriptMgr mgr, string chunk)
     {
-        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lua");
-        File.WriteAllText(file, chunk);
+        string file = Script(chunk);
         try
         {
             return mgr.DoFile(file);
@@ -37,23 +36,28 @@ static class LuaTest
         }
     }
 
+    static string Script(string chunk)
+    {
+        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lua");
+        File.WriteAllText(file, chunk);
+        return file;
+    }
+
     /// <summary>
-    /// What the action printed on the console, Debug.Log and the host's errors included.
+    /// What the action printed on the console, Debug.Log included.
     /// </summary>
     public static string Capture(Action action)
     {
-        TextWriter out_writer = Console.Out, error_writer = Console.Error;
+        TextWriter console = Console.Out;
         StringWriter captured = new StringWriter();
         Console.SetOut(captured);
-        Console.SetError(captured);
         try
         {
             action();
         }
         finally
         {
-            Console.SetOut(out_writer);
-            Console.SetError(error_writer);
+            Console.SetOut(console);
         }
         return captured.ToString();
     }
@@ -64,8 +68,7 @@ static class LuaTest
     /// </summary>
     public static (int, string) Host(string script)
     {
-        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lua");
-        File.WriteAllText(file, script);
+        string file = Script(script);
         ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
         start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
         start.ArgumentList.Add(file);
