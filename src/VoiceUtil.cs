@@ -256,6 +256,8 @@ public class  VoiceUtil {
             if (d > 7)
                 tag = (byte)7;
 
+            int delta = step_table_[code] * tag / 4 + step_table_[code] / 8;
+
             code += index_adjust_[tag];
 
             if (code < 0)
@@ -263,7 +265,8 @@ public class  VoiceUtil {
             else if (code > 88)
                 code = 88;
 
-            current = sample;
+            // Tracks what the decoder rebuilds: the same signed delta and the same clamp.
+            current = Math.Max(-32768, Math.Min(rescale_factor_, current + (espilon == 8 ? -delta : delta)));
 
             tag |= espilon;
 

@@ -47,16 +47,14 @@ local stored = VoiceUtil.EncodeAudio(VoiceUtil.PayAudio(VoiceUtil.NewFloatArray(
 for i = 1, #plain do
     assert(given[i] == plain[i] and unscaled[i] == plain[i] and stored[i] == plain[i], i)
 end
--- The decoded clip follows the tone's shape and its gain (correlation and amplitude ratio).
+-- The decoded clip follows the tone's shape and its gain (correlation and amplitude ratio), no mean taken off.
 local function follows(g)
     local back = VoiceUtil.GetFloatData(VoiceUtil.DecodeAudio(VoiceUtil.EncodeAudio(VoiceUtil.PayAudio(tone, n, rate), n, g, false), n, rate))
     assert(#back == n)
-    local mean = 0
-    for i = 1, n do mean = mean + back[i] / n end
     local cross, own, tone_own = 0, 0, 0
     for i = 1, n do
-        cross = cross + (back[i] - mean) * tone[i]
-        own = own + (back[i] - mean) ^ 2
+        cross = cross + back[i] * tone[i]
+        own = own + back[i] ^ 2
         tone_own = tone_own + tone[i] ^ 2
     end
     local correlation, ratio = cross / math.sqrt(own * tone_own), math.sqrt(own / tone_own)
@@ -72,8 +70,9 @@ follows(0.5)
     {
         AudioClip clip = VoiceUtil.PayAudio(new float[] { 0.01f, 0, 0.01f }, 3, 16000);
         byte[] bytes = VoiceUtil.EncodeAudio(clip, 3);
-        // 0.01 is 327: 4 * 327 / 7 caps at 7; back to 0 is -327 at step 16, 7 with the sign bit.
-        Assert.Equal(new byte[] { 0xF7, 0x07 }, bytes);
+        // 0.01 is 327: 4 * 327 / 7 caps at 7 and rebuilds 12; back to 0 is -12 at step 16, 3 with
+        // the sign bit, rebuilding -2; then 329 at step 14 caps at 7.
+        Assert.Equal(new byte[] { 0xB7, 0x07 }, bytes);
         float[] back = VoiceUtil.GetFloatData(VoiceUtil.DecodeAudio(bytes, 3, 16000));
         Assert.True(back[0] > 0 && back[1] < back[0] && back[2] > back[1]);
     }
