@@ -7,9 +7,7 @@ namespace SelneRo {
 	/// frame's SNR rises, and what is left is floored at beta1 times the noise.
 	/// </summary>
 	public class Program {
-		static int clip_samples;
 		static float[] raw_data;
-		static int samples;
 		static int voice_len;
 		static int nfr;
 		static int len_1;
@@ -26,9 +24,7 @@ namespace SelneRo {
 		/// </summary>
 		public static void RecordParam(int clip_samples, float[] raw_data, int samples, int voice_len, int nfr, int _len_1, int PERC1, int thres, int expnt, double beta1, double g)
 		{
-			Program.clip_samples = clip_samples;
 			Program.raw_data = raw_data;
-			Program.samples = samples;
 			Program.voice_len = voice_len;
 			Program.nfr = nfr;
 			Program.len_1 = _len_1;
