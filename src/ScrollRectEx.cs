@@ -11,6 +11,8 @@ public class ScrollRectEx : ScrollRect {
 
     private ScrollViewExParam ex_param_comp;
 
+    private bool passing_event;
+
     protected override void Awake()
     {
         base.Awake();
@@ -57,16 +59,24 @@ public class ScrollRectEx : ScrollRect {
     {
         if(game_obj_array == null) return;
 
-        foreach(GameObject game_obj in game_obj_array)
+        passing_event = true;
+        try
         {
-            // Entries without a ScrollRect are skipped. A null entry in the array throws on
-            // GetComponent. Linked views that are themselves ScrollRectEx pass the event on again,
-            // so two views that link to each other would recurse.
-            ScrollRect scroll_rect = game_obj.GetComponent<ScrollRect>();
-            if (scroll_rect != null)
+            foreach(GameObject game_obj in game_obj_array)
             {
-                PassEvent(eventData, function, game_obj);
+                // Entries without a ScrollRect are skipped. A null entry in the array throws on
+                // GetComponent. Linked views that are themselves ScrollRectEx pass the event on again,
+                // but not to a view that is still passing it, so views that link to each other get it once.
+                ScrollRect scroll_rect = game_obj.GetComponent<ScrollRect>();
+                if (scroll_rect != null && !(scroll_rect is ScrollRectEx linked && linked.passing_event))
+                {
+                    PassEvent(eventData, function, game_obj);
+                }
             }
+        }
+        finally
+        {
+            passing_event = false;
         }
     }
 

@@ -153,9 +153,9 @@ public class  VoiceUtil {
     {
         float[] data = new float[clip.samples];
 
-        // The stored array is the one scaled in place below, so repeated calls multiply it again.
+        // A copy of the stored array is scaled below, so repeated calls start from the same samples.
         if (use_data_array)
-            data = data_array;
+            data = (float[])data_array.Clone();
         else
             clip.GetData(data,0);
 

@@ -78,6 +78,14 @@ sdk:ValidateIntergration('first')");
         Assert.Equal(2, output.Split("AggregationInterstitialAd.Preload second").Length);
         Assert.Equal("{\"func_name\":\"OnAggregationInterstitiaAd\",\"param\":{\"str1\":\"InterstitialAdDidPresent\",\"str2\":\"first\"}}|"
             + "{\"func_name\":\"OnAggregationInterstitiaAd\",\"param\":{\"str1\":\"InterstitialAdDidPresent\",\"str2\":\"second\"}}", Got());
+
+        // A preload on the new Instance before its Start, and again after it, reaches the ad SDK once.
+        (int code, string early) = LuaTest.Host(@"
+local sdk = SelneRo.SDK.Instance
+sdk:PreloadInterstitialAd('early')
+function Update() sdk:PreloadInterstitialAd('early') return true end");
+        Assert.True(code == 0, early);
+        Assert.Equal(2, early.Split("AggregationInterstitialAd.Preload early").Length);
         Assert.Contains("interstitialAdDidDismissListener block_id = second", output);
     }
 
@@ -119,8 +127,8 @@ sdk:SendNotification(3, 5, 'title', 'body', red, true, false, true, '')
 sdk:SendRepeatingNotification(4, 5, 60, 'title', 'body', red, false, true, false, 'icon')
 sdk:CleanNotification(3)");
         const string manager = "net.agasper.unitynotification.UnityNotificationManager.";
-        Assert.Contains(manager + "SetNotification(3, 5000, title, body, body, 1, 0, 1, , app_icon, 16777216, 2, net.obbelia.shunwanshumeng.MainActivity)", output);
-        Assert.Contains(manager + "SetRepeatingNotification(4, 5000, title, body, body, 60000, 0, 1, 0, icon, app_icon, 16777216, net.obbelia.shunwanshumeng.MainActivity)", output);
+        Assert.Contains(manager + "SetNotification(3, 5000, title, body, body, 1, 0, 1, , app_icon, 16711680, 2, net.obbelia.shunwanshumeng.MainActivity)", output);
+        Assert.Contains(manager + "SetRepeatingNotification(4, 5000, title, body, body, 60000, 0, 1, 0, icon, app_icon, 16711680, net.obbelia.shunwanshumeng.MainActivity)", output);
         Assert.Contains(manager + "CancelNotification(3)", output);
     }
 

@@ -72,6 +72,15 @@ public class UiTests
 
         Assert.Equal(new Vector3(990, 500, 0), main.content.position);
         Assert.Equal(new Vector3(960, 500, 0), vertical.content.position);
+
+        // Two views that link to each other each move once.
+        ScrollRectEx other = View<ScrollRectEx>(true, true);
+        other.GetComponent<ScrollViewExParam>().scroll_together_array = new[] { main.gameObject };
+        main.scroll_together_array = new[] { other.gameObject };
+        MonoBehaviour.RunStarts();
+        Drag(other, 10, 0);
+        Assert.Equal(new Vector3(1000, 500, 0), main.content.position);
+        Assert.Equal(new Vector3(970, 540, 0), other.content.position);
     }
 
     [Fact]

@@ -36,7 +36,7 @@ namespace SelneRo {
 
 		private LuaTable lua_obj;
 
-		private Dictionary<string, bool> preload_interstitial_ad_id_list;
+		private Dictionary<string, bool> preload_interstitial_ad_id_list = new Dictionary<string,bool>();
 
 		#region wechat_platform
 		//iOS相关接口
@@ -120,7 +120,6 @@ namespace SelneRo {
 		void Start () 
 		{
 			Debug.Log("SDK----Start-----"+gameObject.name);
-            preload_interstitial_ad_id_list = new Dictionary<string,bool>();
 
             AppsFlyer.setAppsFlyerKey ("YOUR_APPSFLYER_DEV_KEY");
 			AppsFlyer.setAppID ("com.example.app");
@@ -530,11 +529,8 @@ namespace SelneRo {
 			// Java class throws at construction instead.
 			if (mUPNClass != null) 
 			{
-				// Packs the colour as r*256*65536 + g*65536 + b*256 from 0..1 floats, so each
-				// channel lands one byte higher than a plain 0xRRGGBB. For example r=1, g=0, b=0
-				// gives 16777216, which is 0x01000000, not 0xFF0000. A value of 1.0 in red also
-				// carries past the top byte.
-				int color = (int)(bgColor.r * 256.0f * 65536.0f + bgColor.g * 256.0f * 256.0f + bgColor.b * 256.0f);
+				// Packs the colour as a plain 0xRRGGBB from 0..1 floats; r=1, g=0, b=0 gives 0xFF0000.
+				int color = (int)(bgColor.r * 255.0f) * 65536 + (int)(bgColor.g * 255.0f) * 256 + (int)(bgColor.b * 255.0f);
 				int _repeatTime = 2;
 				// The delay goes to Java in milliseconds, so callers pass seconds; 5 becomes 5000.
 				// The same message string fills both the ticker and body slots.
@@ -553,7 +549,7 @@ namespace SelneRo {
 
 			if (mUPNClass != null) 
 			{
-				int color = (int)(bgColor.r * 256.0f * 65536.0f + bgColor.g * 256.0f * 256.0f + bgColor.b * 256.0f);
+				int color = (int)(bgColor.r * 255.0f) * 65536 + (int)(bgColor.g * 255.0f) * 256 + (int)(bgColor.b * 255.0f);
 				
 				// Both the delay and the repeat interval are turned from seconds to milliseconds;
 				// a timeout of 60 becomes 60000. Unlike SendNotification, no repeat count is
