@@ -96,23 +96,23 @@ public class  VoiceUtil {
      }
 
 
-    public static byte[] EncodeAudio(AudioClip clip, int voice_len, int samples, int nfr, int _len_1, int PERC1, int thres, int expnt, double beta1, double g)
+    public static byte[] EncodeAudio(AudioClip clip, int voice_len, int samples, int nfr, int len_1, int perc_1, int thres, int expnt, double beta1, double g)
     {
-        float[] raw_data = ReduceNoise(clip, voice_len, samples, nfr, _len_1, PERC1, thres, expnt, beta1, g);
+        float[] raw_data = ReduceNoise(clip, voice_len, samples, nfr, len_1, perc_1, thres, expnt, beta1, g);
 
         clip.SetData(raw_data, 0);
         var ary = EncodeADPCM(raw_data, voice_len);
         return ary;
     }
 
-    public static float[] ReduceNoise(AudioClip clip, int voice_len, int samples, int nfr, int _len_1, int PERC1, int thres, int expnt, double beta1, double g)
+    public static float[] ReduceNoise(AudioClip clip, int voice_len, int samples, int nfr, int len_1, int perc_1, int thres, int expnt, double beta1, double g)
     {
         // Only the first voice_len samples are read.
         float[] raw_data = new float[voice_len];
 
         clip.GetData(raw_data, 0);
 
-        Program.RecordParam(clip.samples, raw_data, samples, voice_len, nfr, _len_1, PERC1, thres, expnt, beta1, g);
+        Program.RecordParam(clip.samples, raw_data, samples, voice_len, nfr, len_1, perc_1, thres, expnt, beta1, g);
 
         // The thread is not joined; raw_data is returned as read from the clip, without waiting
         // for Program.Start.

@@ -116,9 +116,9 @@ public class VoiceUtilWrap
 		// The argument count is checked before reading so a wrong call raises a Lua error instead
 		// of reading missing stack slots.
 		LuaScriptMgr.CheckArgsCount(L, 2);
-		int lastFrameType = (int)LuaScriptMgr.GetNumber(L, 1);
-		int num = (int)LuaScriptMgr.GetNumber(L, 2);
-		AudioClip clip = VoiceUtil.StartRecord(lastFrameType, num);
+		int max_samples = (int)LuaScriptMgr.GetNumber(L, 1);
+		int sample_rate = (int)LuaScriptMgr.GetNumber(L, 2);
+		AudioClip clip = VoiceUtil.StartRecord(max_samples, sample_rate);
 		LuaScriptMgr.Push(L, clip);
 		return 1;
 	}
@@ -141,49 +141,50 @@ public class VoiceUtilWrap
 		if (num == 2)
 		{
 			AudioClip audioClip = (AudioClip)LuaScriptMgr.GetUnityObject(L, 1, typeof(AudioClip));
-			int audioClip2 = (int)LuaScriptMgr.GetNumber(L, 2);
-			byte[] o = VoiceUtil.EncodeAudio(audioClip, audioClip2);
+			int samples = (int)LuaScriptMgr.GetNumber(L, 2);
+			byte[] o = VoiceUtil.EncodeAudio(audioClip, samples);
 			LuaScriptMgr.PushArray(L, o);
 			return 1;
 		}
 		if (num == 3)
 		{
-			AudioClip audioClip3 = (AudioClip)LuaScriptMgr.GetUnityObject(L, 1, typeof(AudioClip));
-			int num2 = (int)LuaScriptMgr.GetNumber(L, 2);
-			float[] gateData = LuaScriptMgr.GetArrayNumber<float>(L, 3);
-			byte[] o2 = VoiceUtil.EncodeAudio(audioClip3, num2, gateData);
-			LuaScriptMgr.PushArray(L, o2);
+			AudioClip audioClip = (AudioClip)LuaScriptMgr.GetUnityObject(L, 1, typeof(AudioClip));
+			int samples = (int)LuaScriptMgr.GetNumber(L, 2);
+			float[] data = LuaScriptMgr.GetArrayNumber<float>(L, 3);
+			byte[] o = VoiceUtil.EncodeAudio(audioClip, samples, data);
+			LuaScriptMgr.PushArray(L, o);
 			return 1;
 		}
 		if (num == 4)
 		{
-			AudioClip audioClip4 = (AudioClip)LuaScriptMgr.GetUnityObject(L, 1, typeof(AudioClip));
-			int sampleRate = (int)LuaScriptMgr.GetNumber(L, 2);
-			float weight_gain = (float)LuaScriptMgr.GetNumber(L, 3);
-			bool noise_gate_on = LuaScriptMgr.GetBoolean(L, 4);
-			byte[] o3 = VoiceUtil.EncodeAudio(audioClip4, sampleRate, weight_gain, noise_gate_on);
-			LuaScriptMgr.PushArray(L, o3);
+			AudioClip audioClip = (AudioClip)LuaScriptMgr.GetUnityObject(L, 1, typeof(AudioClip));
+			int samples = (int)LuaScriptMgr.GetNumber(L, 2);
+			float gain = (float)LuaScriptMgr.GetNumber(L, 3);
+			bool use_data_array = LuaScriptMgr.GetBoolean(L, 4);
+			byte[] o = VoiceUtil.EncodeAudio(audioClip, samples, gain, use_data_array);
+			LuaScriptMgr.PushArray(L, o);
 			return 1;
 		}
-		// The 10-argument form passes ints in the slots the 4-argument form uses for gain and gate
-		// switch; only argument count picks the overload, so Lua callers must match it exactly.
+		// The 10-argument form passes ints in the slots the 4-argument form uses for the gain and
+		// the stored-table switch; only argument count picks the overload, so Lua callers must
+		// match it exactly.
 		if (num == 10)
 		{
-			AudioClip audioClip5 = (AudioClip)LuaScriptMgr.GetUnityObject(L, 1, typeof(AudioClip));
+			AudioClip audioClip = (AudioClip)LuaScriptMgr.GetUnityObject(L, 1, typeof(AudioClip));
 			// Arguments 2 to 8 are truncated to int by the cast, so fractional values passed from
 			// Lua lose their fraction, e.g. 2.7 becomes 2.
-			int weight_gain2 = (int)LuaScriptMgr.GetNumber(L, 2);
-			int noise_gate_on2 = (int)LuaScriptMgr.GetNumber(L, 3);
-			int num3 = (int)LuaScriptMgr.GetNumber(L, 4);
-			int attack_multiplier = (int)LuaScriptMgr.GetNumber(L, 5);
-			int release_multiplier = (int)LuaScriptMgr.GetNumber(L, 6);
-			int noise_gate_output = (int)LuaScriptMgr.GetNumber(L, 7);
-			int noise_gate_floor = (int)LuaScriptMgr.GetNumber(L, 8);
+			int voice_len = (int)LuaScriptMgr.GetNumber(L, 2);
+			int samples = (int)LuaScriptMgr.GetNumber(L, 3);
+			int nfr = (int)LuaScriptMgr.GetNumber(L, 4);
+			int len_1 = (int)LuaScriptMgr.GetNumber(L, 5);
+			int perc_1 = (int)LuaScriptMgr.GetNumber(L, 6);
+			int thres = (int)LuaScriptMgr.GetNumber(L, 7);
+			int expnt = (int)LuaScriptMgr.GetNumber(L, 8);
 			// The last two arguments stay double and are passed through without truncation.
-			double noise_gate_window = LuaScriptMgr.GetNumber(L, 9);
-			double gate_level = LuaScriptMgr.GetNumber(L, 10);
-			byte[] o4 = VoiceUtil.EncodeAudio(audioClip5, weight_gain2, noise_gate_on2, num3, attack_multiplier, release_multiplier, noise_gate_output, noise_gate_floor, noise_gate_window, gate_level);
-			LuaScriptMgr.PushArray(L, o4);
+			double beta1 = LuaScriptMgr.GetNumber(L, 9);
+			double g = LuaScriptMgr.GetNumber(L, 10);
+			byte[] o = VoiceUtil.EncodeAudio(audioClip, voice_len, samples, nfr, len_1, perc_1, thres, expnt, beta1, g);
+			LuaScriptMgr.PushArray(L, o);
 			return 1;
 		}
 		LuaDLL.luaL_error(L, "invalid arguments to method: VoiceUtil.EncodeAudio");
@@ -195,17 +196,17 @@ public class VoiceUtilWrap
 	{
 		LuaScriptMgr.CheckArgsCount(L, 10);
 		AudioClip audioClip = (AudioClip)LuaScriptMgr.GetUnityObject(L, 1, typeof(AudioClip));
-		int bklevel = (int)LuaScriptMgr.GetNumber(L, 2);
-		int rklevel = (int)LuaScriptMgr.GetNumber(L, 3);
-		int nrfactor = (int)LuaScriptMgr.GetNumber(L, 4);
-		int highDif = (int)LuaScriptMgr.GetNumber(L, 5);
-		int highDefVar = (int)LuaScriptMgr.GetNumber(L, 6);
-		int bufsizeIs2pow = (int)LuaScriptMgr.GetNumber(L, 7);
-		int frequency = (int)LuaScriptMgr.GetNumber(L, 8);
-		// Timing arguments are kept as double while the other eight settings are cast to int.
-		double init_time = LuaScriptMgr.GetNumber(L, 9);
-		double nr_time = LuaScriptMgr.GetNumber(L, 10);
-		float[] o = VoiceUtil.ReduceNoise(audioClip, bklevel, rklevel, nrfactor, highDif, highDefVar, bufsizeIs2pow, frequency, init_time, nr_time);
+		int voice_len = (int)LuaScriptMgr.GetNumber(L, 2);
+		int samples = (int)LuaScriptMgr.GetNumber(L, 3);
+		int nfr = (int)LuaScriptMgr.GetNumber(L, 4);
+		int len_1 = (int)LuaScriptMgr.GetNumber(L, 5);
+		int perc_1 = (int)LuaScriptMgr.GetNumber(L, 6);
+		int thres = (int)LuaScriptMgr.GetNumber(L, 7);
+		int expnt = (int)LuaScriptMgr.GetNumber(L, 8);
+		// beta1 and g are kept as double while the seven settings before them are cast to int.
+		double beta1 = LuaScriptMgr.GetNumber(L, 9);
+		double g = LuaScriptMgr.GetNumber(L, 10);
+		float[] o = VoiceUtil.ReduceNoise(audioClip, voice_len, samples, nfr, len_1, perc_1, thres, expnt, beta1, g);
 		LuaScriptMgr.PushArray(L, o);
 		return 1;
 	}
@@ -214,8 +215,8 @@ public class VoiceUtilWrap
 	private static int NewFloatArray(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		int num = (int)LuaScriptMgr.GetNumber(L, 1);
-		float[] o = VoiceUtil.NewFloatArray(num);
+		int count = (int)LuaScriptMgr.GetNumber(L, 1);
+		float[] o = VoiceUtil.NewFloatArray(count);
 		LuaScriptMgr.PushArray(L, o);
 		return 1;
 	}
@@ -224,9 +225,9 @@ public class VoiceUtilWrap
 	private static int SetFloatTable(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 2);
-		float[] outArray = LuaScriptMgr.GetArrayNumber<float>(L, 1);
-		bool recordEnd = LuaScriptMgr.GetBoolean(L, 2);
-		VoiceUtil.SetFloatTable(outArray, recordEnd);
+		float[] array = LuaScriptMgr.GetArrayNumber<float>(L, 1);
+		bool log = LuaScriptMgr.GetBoolean(L, 2);
+		VoiceUtil.SetFloatTable(array, log);
 		return 0;
 	}
 
@@ -246,11 +247,11 @@ public class VoiceUtilWrap
 		LuaScriptMgr.CheckArgsCount(L, 3);
 		// The byte array comes from a Lua numeric array; each element is converted to a byte.
 		byte[] data = LuaScriptMgr.GetArrayNumber<byte>(L, 1);
-		int channel = (int)LuaScriptMgr.GetNumber(L, 2);
-		int num = (int)LuaScriptMgr.GetNumber(L, 3);
+		int samples = (int)LuaScriptMgr.GetNumber(L, 2);
+		int sample_rate = (int)LuaScriptMgr.GetNumber(L, 3);
 		// The decode result is pushed with the general Push, so its Lua form depends on the type
 		// VoiceUtil.DecodeAudio returns.
-		LuaScriptMgr.Push(L, VoiceUtil.DecodeAudio(data, channel, num));
+		LuaScriptMgr.Push(L, VoiceUtil.DecodeAudio(data, samples, sample_rate));
 		return 1;
 	}
 
@@ -258,10 +259,10 @@ public class VoiceUtilWrap
 	private static int PayAudio(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 3);
-		float[] outAll = LuaScriptMgr.GetArrayNumber<float>(L, 1);
-		int channel = (int)LuaScriptMgr.GetNumber(L, 2);
-		int sampleRate = (int)LuaScriptMgr.GetNumber(L, 3);
-		LuaScriptMgr.Push(L, VoiceUtil.PayAudio(outAll, channel, sampleRate));
+		float[] data = LuaScriptMgr.GetArrayNumber<float>(L, 1);
+		int samples = (int)LuaScriptMgr.GetNumber(L, 2);
+		int sample_rate = (int)LuaScriptMgr.GetNumber(L, 3);
+		LuaScriptMgr.Push(L, VoiceUtil.PayAudio(data, samples, sample_rate));
 		return 1;
 	}
 
@@ -269,10 +270,10 @@ public class VoiceUtilWrap
 	private static int SaveWav(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 2);
-		string filepath = LuaScriptMgr.GetLuaString(L, 1);
+		string filename = LuaScriptMgr.GetLuaString(L, 1);
 		AudioClip clip = (AudioClip)LuaScriptMgr.GetUnityObject(L, 2, typeof(AudioClip));
 		// Returns the boolean result to Lua so scripts can check whether the file was written.
-		bool value = VoiceUtil.SaveWav(filepath, clip);
+		bool value = VoiceUtil.SaveWav(filename, clip);
 		LuaScriptMgr.Push(L, value);
 		return 1;
 	}

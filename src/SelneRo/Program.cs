@@ -18,17 +18,17 @@ namespace SelneRo {
 		static double g;
 
 		/// <summary>
-		/// Keeps the voice and the parameters for the next Start: frames of _len_1 samples that
-		/// overlap by PERC1 percent, nfr noise-only frames at the start, the SNR threshold in dB below
+		/// Keeps the voice and the parameters for the next Start: frames of len_1 samples that
+		/// overlap by perc_1 percent, nfr noise-only frames at the start, the SNR threshold in dB below
 		/// which a frame updates the noise with smoothing g, and expnt 2 (power) or 1 (magnitude).
 		/// </summary>
-		public static void RecordParam(int clip_samples, float[] raw_data, int samples, int voice_len, int nfr, int _len_1, int PERC1, int thres, int expnt, double beta1, double g)
+		public static void RecordParam(int clip_samples, float[] raw_data, int samples, int voice_len, int nfr, int len_1, int perc_1, int thres, int expnt, double beta1, double g)
 		{
 			Program.raw_data = raw_data;
 			Program.voice_len = voice_len;
 			Program.nfr = nfr;
-			Program.len_1 = _len_1;
-			Program.perc_1 = PERC1;
+			Program.len_1 = len_1;
+			Program.perc_1 = perc_1;
 			Program.thres = thres;
 			Program.expnt = expnt;
 			Program.beta1 = beta1;
