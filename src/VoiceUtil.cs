@@ -27,8 +27,6 @@ public class  VoiceUtil {
     /// </summary>
     const int rescale_factor_ = 32767;
 
-    static System.Threading.ThreadStart dj;
-
     public static void CleanReduceNoiseData()
     {
         reduce_noise_data = null;
@@ -149,7 +147,7 @@ public class  VoiceUtil {
         return data;
     }
 
-    public static byte[] EncodeAudio(AudioClip clip, int samples, float f, bool use_data_array)
+    public static byte[] EncodeAudio(AudioClip clip, int samples, float gain, bool use_data_array)
     {
         float[] data = new float[clip.samples];
 
@@ -161,7 +159,7 @@ public class  VoiceUtil {
 
         for (int i=0;i<data.Length;i++)
         {
-            data[i] = data[i] * f;
+            data[i] = data[i] * gain;
         }
 
         clip.SetData(data,0);
@@ -225,7 +223,7 @@ public class  VoiceUtil {
     {
         byte[] output = new byte[(samples + 1) / 2];
 
-        int code = 0;
+        int step_index = 0;
 
         int current = 0;
 
@@ -239,36 +237,36 @@ public class  VoiceUtil {
 
             int diff = sample - current;
 
-            byte espilon = 0;
+            byte sign = 0;
 
             if (diff < 0)
             {
                 diff = -diff;
 
-                espilon = 8;
+                sign = 8;
             }
 
             // The magnitude is 4*diff/step, capped at 7, and bit 8 carries the sign. With diff 20
             // and step 16, the code is 5.
-            int d = 4 * diff / step_table_[code];
+            int d = 4 * diff / step_table_[step_index];
             byte tag = (byte)d;
 
             if (d > 7)
-                tag = (byte)7;
+                tag = 7;
 
-            int delta = step_table_[code] * tag / 4 + step_table_[code] / 8;
+            int delta = step_table_[step_index] * tag / 4 + step_table_[step_index] / 8;
 
-            code += index_adjust_[tag];
+            step_index += index_adjust_[tag];
 
-            if (code < 0)
-                code = 0;
-            else if (code > 88)
-                code = 88;
+            if (step_index < 0)
+                step_index = 0;
+            else if (step_index > 88)
+                step_index = 88;
 
             // Tracks what the decoder rebuilds: the same signed delta and the same clamp.
-            current = Math.Max(-32768, Math.Min(rescale_factor_, current + (espilon == 8 ? -delta : delta)));
+            current = Math.Max(-32768, Math.Min(rescale_factor_, current + (sign == 8 ? -delta : delta)));
 
-            tag |= espilon;
+            tag |= sign;
 
             if (buf)
             {
@@ -277,7 +275,7 @@ public class  VoiceUtil {
             }
             else
             {
-                output[i / 2] = (byte)tag;
+                output[i / 2] = tag;
             }
 
             buf = !buf;
@@ -294,7 +292,7 @@ public class  VoiceUtil {
     {
         float[] output = new float[samples];
 
-        int code = 0;
+        int step_index = 0;
 
         int current = 0;
 
@@ -317,29 +315,29 @@ public class  VoiceUtil {
 
             buf = !buf;
 
-            int espilon = 0;
+            int sign = 0;
 
             if ((tag & 8) != 0)
-                espilon = 1;
+                sign = 1;
 
             tag &= 0x7;
 
             // With step 16 and tag 5, the delta is 20 + 2 = 22. The step used is from before the
             // index update, matching the encoder's order.
-            int diff = ((step_table_[code] * tag) / 4 + step_table_[code] / 8);
+            int diff = ((step_table_[step_index] * tag) / 4 + step_table_[step_index] / 8);
 
-            code += index_adjust_[tag];
+            step_index += index_adjust_[tag];
 
-            if (code < 0)
+            if (step_index < 0)
             {
-                code = 0;
+                step_index = 0;
             }
-            else if (code > 88)
+            else if (step_index > 88)
             {
-                code = 88;
+                step_index = 88;
             }
 
-            if (espilon == 1)
+            if (sign == 1)
             {
                 diff = -diff;
             }
@@ -414,16 +412,13 @@ public class  VoiceUtil {
 
         byte[] bytedData = new byte[sourceFloatArray.Length * 2];
 
-        int rescaleFactor = rescale_factor_;
-
         for (int i = 0; i < sourceFloatArray.Length; i++)
         {
-            intData[i] = (short)(sourceFloatArray[i] * rescaleFactor);
+            intData[i] = (short)(sourceFloatArray[i] * rescale_factor_);
 
-            byte[] byteVocie = new byte[2];
-            byteVocie = BitConverter.GetBytes(intData[i]);
+            byte[] byteVoice = BitConverter.GetBytes(intData[i]);
 
-            byteVocie.CopyTo(bytedData, i * 2);
+            byteVoice.CopyTo(bytedData, i * 2);
         }
 
         // Don't see the need to pre- and append any sort of data for these types.
@@ -482,7 +477,7 @@ public class  VoiceUtil {
 
         // clip.samples counts samples per channel, so the data size is samples * channels * 2
         // bytes.
-        Byte[] subChunk2 = BitConverter.GetBytes((int)(samples * 1 * channels * 2));
+        Byte[] subChunk2 = BitConverter.GetBytes(samples * 1 * channels * 2);
         fileStream.Write(subChunk2, 0, 4);
 
         fileStream.Close();
@@ -534,7 +529,7 @@ public class  VoiceUtil {
         {
             raw_data[i] = float.Parse(data);
 
-            i = ++i;
+            ++i;
         }
         return raw_data;
     }
