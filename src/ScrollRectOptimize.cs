@@ -57,9 +57,7 @@ public class ScrollRectOptimize : MonoBehaviour
         float x = (float)(pos.x * Screen.width / scale);
         float y = (float)(pos.y * Screen.height / scale);
 
-        Vector2 pp = new Vector2(x, y);
-
-        return pp;
+        return new Vector2(x, y);
     }
 
     //遍历设置所有子节点的激活状态
@@ -85,7 +83,7 @@ public class ScrollRectOptimize : MonoBehaviour
         GameObject obj = GameObject.Find("CameraUI");
         camera_ui = obj.GetComponent<Camera>();
 
-        scale = (double)Screen.height / (double)1080;
+        scale = (double)Screen.height / 1080;
 
         var toUI = WorldToUIPos(scrollrect_trans.position);
         scrollrect_ui_xmin = toUI.x + scrollrect_trans.rect.xMin;

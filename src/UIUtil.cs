@@ -11,21 +11,19 @@ public class UIUtil : MonoBehaviour
     /// </summary>
     public static Vector2 WorldToUIPos(Vector3 world_pos, Camera camera_ui)
     {
-        float curr_res_width = 1080;
+        float curr_res_height = 1080;
 
         float width = Screen.width;
         float height = Screen.height;
 
         Vector3 pos = camera_ui.WorldToViewportPoint(world_pos);
 
-        float scale = height / curr_res_width;
+        float scale = height / curr_res_height;
 
-        float x = (float)(pos.x * width / scale);
-        float y = (float)(pos.y * height / scale);
+        float x = pos.x * width / scale;
+        float y = pos.y * height / scale;
 
-        Vector2 pp = new Vector2(x, y);
-
-        return pp;
+        return new Vector2(x, y);
     }
 
     /// <summary>
